@@ -37,7 +37,7 @@ namespace zenriZo
                 arr[3] = bytes[3];
                 int amountInBytes = BitConverter.ToInt32(arr, 0);
 
-                retMap.terrainIndices = new int[amountInBytes];
+                retMap.terrainIndices = new int[(amountInBytes - 4) / 4];
                 for (int index = 4; index < amountInBytes; index += 4)
                 {
                     arr = new byte[4];
@@ -62,7 +62,7 @@ namespace zenriZo
                 arr[3] = bytes[3];
                 amountInBytes = BitConverter.ToInt32(arr, 0);
 
-                retMap.terrainVertices = new MultiTerrainProcessor.VertexMultitextured[amountInBytes];
+                retMap.terrainVertices = new MultiTerrainProcessor.VertexMultitextured[(amountInBytes - 4) / MultiTerrainProcessor.VertexMultitextured.SizeInBytes];
 
                 int sizeOfVert = MultiTerrainProcessor.VertexMultitextured.SizeInBytes;
                 // Each vertex spans SizeInBytes bytes after the header; with 40-byte vertices,
