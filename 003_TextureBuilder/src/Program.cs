@@ -8,12 +8,7 @@ namespace TextureBuilder
 
         static void Main(string[] args)
         {
-            args = new string[] {
-                @"C:/*glue.bmp*flood.bmp",
-                "",
-                ""
-            };
-            string check = args[0] + args[1] + args[2];
+            string check = string.Concat(args);
 
             //Split up our arguments
             if (check.Contains("*")) {
