@@ -44,7 +44,7 @@ namespace XNAseries4
             effect.DirectionalLight0.Direction = Vector3.Normalize(options.LightDirectional);
             effect.DirectionalLight0.DiffuseColor = new Vector3(options.LightDiffuseColor.X,
                 options.LightDiffuseColor.Y, options.LightDiffuseColor.Z);
-            effect.View = Matrix.CreateLookAt(track.Center + new Vector3(0, 1, 1.3f) * track.Radius, track.Center,
+            effect.View = Matrix.CreateLookAt(track.Center + new Vector3(0, 1.2f, 1.6f) * track.Radius, track.Center,
                 Vector3.Up);
             effect.Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4,
                 GraphicsDevice.Viewport.AspectRatio, 1, track.Radius * 10);
