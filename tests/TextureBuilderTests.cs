@@ -22,4 +22,19 @@ public class TextureBuilderTests
         builder.Add(Path.Combine(dir, "none.pgm"), "Texture1", null, "TextureProcessor");
         Assert.Contains("none.pgm' does not exist", builder.Build());
     }
+
+    [Fact]
+    public void ASecondRunReplacesTheTexturesItCopiedBefore()
+    {
+        string dir = Directory.CreateTempSubdirectory().FullName;
+        File.WriteAllText(Path.Combine(dir, "a.pgm"), "P5\n1 1\n255\nA");
+        File.WriteAllText(Path.Combine(dir, "b.pgm"), "P5\n1 1\n255\nB");
+        var main = typeof(ContentBuilder).Assembly.EntryPoint;
+
+        main.Invoke(null, new object[] { new[] { dir + "*" + Path.Combine(dir, "a.pgm") } });
+        byte[] first = File.ReadAllBytes(Path.Combine(dir, "Texture1.xnb"));
+        main.Invoke(null, new object[] { new[] { dir + "*" + Path.Combine(dir, "b.pgm") } });
+
+        Assert.NotEqual(first, File.ReadAllBytes(Path.Combine(dir, "Texture1.xnb")));
+    }
 }

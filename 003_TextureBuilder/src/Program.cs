@@ -54,10 +54,11 @@ namespace TextureBuilder
 
                 //Install our textures in our project
                 for (int i = 1; i < args.Length; i++) {
-                    // File.Copy without overwrite throws if the destination file already exists.
+                    // A texture left by an earlier run is replaced.
                     File.Copy(
                         contentBuilder.OutputDirectory + "/Texture" + i + ".xnb",
-                        args[0] + "/Texture" + i + ".xnb"
+                        args[0] + "/Texture" + i + ".xnb",
+                        true
                     );
                 }
 
