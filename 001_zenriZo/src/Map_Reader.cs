@@ -30,43 +30,27 @@ namespace zenriZo
 
                 // Each temp file starts with a 4-byte Int32 header read in BitConverter's byte
                 // order; the data begins at offset 4.
-                byte[] arr = new byte[4];
-                arr[0] = bytes[0];
-                arr[1] = bytes[1];
-                arr[2] = bytes[2];
-                arr[3] = bytes[3];
-                int amountInBytes = BitConverter.ToInt32(arr, 0);
+                int amountInBytes = BitConverter.ToInt32(bytes, 0);
 
                 retMap.terrainIndices = new int[(amountInBytes - 4) / 4];
                 for (int index = 4; index < amountInBytes; index += 4)
                 {
-                    arr = new byte[4];
-                    arr[0] = bytes[index + 0];
-                    arr[1] = bytes[index + 1];
-                    arr[2] = bytes[index + 2];
-                    arr[3] = bytes[index + 3];
                     // Offset 4 fills element 0, offset 8 fills element 1, and so on.
-                    retMap.terrainIndices[(index - 4) / 4] = BitConverter.ToInt32(arr, 0);
+                    retMap.terrainIndices[(index - 4) / 4] = BitConverter.ToInt32(bytes, index);
                 }
 
                 // Dropping the first buffer lets it be collected before the second file is loaded.
                 bytes = null;
-                arr = null;
 
                 bytes = File.ReadAllBytes(tmpfilepath2);
 
-                arr = new byte[4];
-                arr[0] = bytes[0];
-                arr[1] = bytes[1];
-                arr[2] = bytes[2];
-                arr[3] = bytes[3];
-                amountInBytes = BitConverter.ToInt32(arr, 0);
+                amountInBytes = BitConverter.ToInt32(bytes, 0);
 
                 retMap.terrainVertices = new MultiTerrainProcessor.VertexMultitextured[(amountInBytes - 4) / MultiTerrainProcessor.VertexMultitextured.SizeInBytes];
 
                 int sizeOfVert = MultiTerrainProcessor.VertexMultitextured.SizeInBytes;
-                // Each vertex spans SizeInBytes bytes after the header; with 40-byte vertices,
-                // offset 44 fills element 1.
+                // Each vertex spans SizeInBytes bytes after the header; with 48-byte vertices,
+                // offset 52 fills element 1.
                 for (int index = 4; index < amountInBytes; index += sizeOfVert)
                 {
                     byte[] tmpBytes = new byte[sizeOfVert];
@@ -77,7 +61,6 @@ namespace zenriZo
                     retMap.terrainVertices[(index - 4) / sizeOfVert].CreateFromBytes(tmpBytes);
                 }
                 bytes = null;
-                arr = null;
             }
             else
             {
