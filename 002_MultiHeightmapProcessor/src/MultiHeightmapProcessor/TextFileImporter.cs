@@ -18,17 +18,17 @@ namespace MultiHeightmapProcessor
         {
             string[] lines = File.ReadAllLines(filename);
             // One slot longer than the file, for the folder entry.
-            string[] lines1 = new string[lines.Count() + 1];
+            string[] linesAndFolder = new string[lines.Count() + 1];
 
             //copy contents
             for (int i = 0; i < lines.Count(); i++)
             {
-                lines1[i] = lines[i];
+                linesAndFolder[i] = lines[i];
             }
             // For "C:\tracks\a.mhf" the last entry is "C:\tracks\"; an empty file yields only this
             // entry.
-            lines1[lines.Count()] = Path.GetDirectoryName(filename) + "\\";
-            return lines1;
+            linesAndFolder[lines.Count()] = Path.GetDirectoryName(filename) + "\\";
+            return linesAndFolder;
         }
     }
 }
