@@ -17,7 +17,7 @@ namespace MultiHeightmapProcessor
         /// Start point and orientation default to zero vectors when never set.
         /// </summary>
         private Vector3 CarStartLocation = Vector3.Zero;
-        private Vector3 CarOrientation1 = Vector3.Zero;
+        private Vector3 CarStartOrientation = Vector3.Zero;
 
         /// <summary>
         /// Three laps unless NumberofLaps is set.
@@ -73,11 +73,11 @@ namespace MultiHeightmapProcessor
         {
             get
             {
-                return CarOrientation1;
+                return CarStartOrientation;
             }
             set
             {
-                CarOrientation1 = value;
+                CarStartOrientation = value;
             }
         }
 
